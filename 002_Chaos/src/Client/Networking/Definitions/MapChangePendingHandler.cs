@@ -1,0 +1,3 @@
+namespace Chaos.Client.Networking.Definitions;
+
+public delegate void MapChangePendingHandler();
