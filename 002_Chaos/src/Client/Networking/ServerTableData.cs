@@ -34,6 +34,11 @@ public sealed class ServerTableData
     #region Methods
 
     /// <summary>
+    ///     Registers the code pages, so that <see cref="Parse" /> can read CP949 names.
+    /// </summary>
+    static ServerTableData() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
+    /// <summary>
     ///     Decompresses and parses the body of a server table packet.
     /// </summary>
     /// <param name="compressedData">The zlib-compressed packet body.</param>

@@ -1,9 +1,3 @@
-#region
-
-using Chaos.IO.Memory;
-
-#endregion
-
 namespace Chaos.DarkAges.Travel;
 
 public sealed record TravelEntrance

@@ -1,0 +1,10 @@
+namespace Chaos.Client;
+
+public static class Program
+{
+    public static void Main()
+    {
+        using var game = new ChaosGame();
+        game.Run();
+    }
+}
