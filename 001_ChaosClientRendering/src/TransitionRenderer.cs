@@ -51,6 +51,41 @@ public sealed class TransitionRenderer : IDisposable
         MapHeight = height;
     }
 
+    /// <summary>
+    /// The renderer for a map's catalog endpoints, or null where the catalog has none for that map.
+    /// Each style and theme pair that the endpoints use gets an unlocked and a locked texture, made
+    /// from the style's sheet with every pixel passed through <see cref="ThemeColor" />.
+    /// </summary>
+    public static TransitionRenderer? Create(int mapId, int width, int height, ushort checksum)
+    {
+        var entries = Catalog.Value.ForMap(mapId, width, height, checksum);
+        if (entries is null)
+        {
+            return null;
+        }
+
+        var renderer = new TransitionRenderer(entries, height);
+        foreach (var style in entries.GroupBy(entry => entry.Style))
+        {
+            using var stream = Assembly.GetManifestResourceStream($"QuaviVex.Transitions.{style.Key}.png")
+                               ?? throw new InvalidDataException($"Missing embedded transition sheet: {style.Key}");
+            using var sheet = SKBitmap.Decode(stream);
+            var pixels = sheet.Pixels;
+            foreach (var theme in style.Select(entry => entry.Theme).Distinct())
+            {
+                foreach (var locked in new[] { false, true })
+                {
+                    var texture = new Texture2D(TextureConverter.Device, sheet.Width, sheet.Height);
+                    texture.SetData(Array.ConvertAll(pixels, pixel => ThemeColor(pixel, theme, locked)));
+                    renderer.Textures[(style.Key, theme, locked)] = texture;
+                    renderer.TextureUploads++;
+                }
+            }
+        }
+
+        return renderer;
+    }
+
     public void SetServerState(IReadOnlyDictionary<string, bool> nodes)
     {
         ServerNodes.Clear();
