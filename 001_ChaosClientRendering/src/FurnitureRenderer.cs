@@ -16,6 +16,7 @@ public sealed class FurnitureRenderer : IDisposable
 {
     private readonly Dictionary<(string, bool), Texture2D> textures = new();
     private readonly Dictionary<(Texture2D, string, string, int, int), Texture2D> clipped = new();
+    private List<Texture2D> retired = new();
 
     /// <summary>
     /// This is false when no seating assets are installed.
@@ -109,9 +110,15 @@ public sealed class FurnitureRenderer : IDisposable
         if (clipped.TryGetValue(cacheKey, out Texture2D? clip))
             return clip;
 
-        // When the cache reaches 128 entries, every clip is disposed and dropped at once.
+        // When the cache reaches 128 entries, every clip is dropped at once. A sprite batch may
+        // still hold them, so they are disposed only at the next such drop.
         if (clipped.Count >= 128)
-            ClearClips();
+        {
+            foreach (Texture2D texture in retired)
+                texture.Dispose();
+            retired = clipped.Values.ToList();
+            clipped.Clear();
+        }
 
         var pixels = new Color[source.Width * source.Height];
         source.GetData(pixels);
@@ -139,9 +146,10 @@ public sealed class FurnitureRenderer : IDisposable
 
     public void ClearClips()
     {
-        foreach (Texture2D texture in clipped.Values)
+        foreach (Texture2D texture in clipped.Values.Concat(retired))
             texture.Dispose();
         clipped.Clear();
+        retired.Clear();
     }
 
     public void Dispose()

@@ -196,7 +196,7 @@ internal static class QuaviVexSkin
         }
         return SKImage.FromBitmap(image);
 
-        void Fill(float x, float y, float w, float h, SKColor color) => StationChrome.DrawPanel(canvas, new(x, y, x + w, y + h), state);
+        void Fill(float x, float y, float w, float h, SKColor color) { fill.Color = color; canvas.DrawRect(x, y, w, h, fill); }
         void Panel(float x, float y, float w, float h) => Fill(x, y, w, h, QuaviVexSkin.Panel);
         void Text(string text, float x, float y, float size = 9, SKTextAlign align = SKTextAlign.Left, SKColor? color = null)
         {

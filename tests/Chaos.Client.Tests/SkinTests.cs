@@ -34,6 +34,17 @@ public sealed class SkinTests
     }
 
     [Fact]
+    public void OrbFillsInItsOwnColour()
+    {
+        using var health = QuaviVexSkin.Render("_nbk_s", Prefab("ORB_HP", ControlType.Image, 40, 40), 0)!;
+        using var charge = QuaviVexSkin.Render("_nbk_s", Prefab("ORB_MP", ControlType.Image, 40, 40), 0)!;
+
+        // Logical (20, 4) lies in the fill, above the first stripe.
+        Assert.Equal(new SKColor(226, 92, 89), Pixel(health, 60, 13));
+        Assert.Equal(new SKColor(32, 217, 255), Pixel(charge, 60, 13));
+    }
+
+    [Fact]
     public void CreationHairColorIsLeftOut()
         => Assert.Null(QuaviVexSkin.Render("_ncreate", Prefab("HairColor", ControlType.Image, 40, 20), 0));
 

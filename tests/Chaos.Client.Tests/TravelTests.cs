@@ -18,6 +18,7 @@ public sealed class TravelTests
     {
         Assert.True(Check(new TravelRequirement { Key = "clearance", Minimum = 2 }).Allowed);
         Assert.Equal(new TravelAccess(false, "No clearance."), Check(new TravelRequirement { Key = "clearance", Minimum = 3, Reason = "No clearance." }));
+        Assert.False(Check(new TravelRequirement { Key = "clearance", Maximum = 1 }).Allowed);
         Assert.True(Check(new TravelRequirement { Kind = "item", Key = "badge" }).Allowed);
         Assert.False(Check(new TravelRequirement { Kind = "item", Key = "pass" }).Allowed);
         Assert.True(Check(new TravelRequirement { Kind = "tag", Key = "faction", Value = "crew" }).Allowed);
