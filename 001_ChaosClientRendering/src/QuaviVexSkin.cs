@@ -1,4 +1,3 @@
-using Chaos.Geometry.Abstractions;
 using SkiaSharp;
 using Chaos.Client.Data.Models;
 
@@ -27,30 +26,29 @@ internal static class QuaviVexSkin
         var isStation = set is "_nbk_s" or "_nbk_l" or "_nstart" or "_nlogin" or "_ncreate" or "_npw" or "_nagree";
         if (!isStation) return StationPopupSkin.Render(set, prefab, state);
 
-        var first = prefab.Images[state];
+        var original = prefab.Images[state];
         // Every start-screen control except the backdrop and logo is drawn at a fixed 140×44,
         // whatever the size of its source image.
-        var login = set == "_nstart" && prefab.Control.Name is not ("Noname" or "LOGO");
-        var width = login ? 140 : first.Width;
-        var height = login ? 44 : first.Height;
+        var startButton = set == "_nstart" && prefab.Control.Name is not ("Noname" or "LOGO");
+        var width = startButton ? 140 : original.Width;
+        var height = startButton ? 44 : original.Height;
         // All drawing below uses logical units, and the canvas scale of 3 turns them into device
         // pixels. For example, a 140×44 button becomes a 420×132 bitmap.
-        using var image = new SKBitmap(width * 3, height * 3, SKColorType.Rgba8888, SKAlphaType.Premul);
+        using var image = new SKBitmap(width * StationChrome.Density, height * StationChrome.Density, SKColorType.Rgba8888, SKAlphaType.Premul);
         using var canvas = new SKCanvas(image);
         canvas.Clear(SKColors.Transparent);
-        canvas.Scale(3);
-        var it = prefab.Control.Name;
-        if (set == "_ncreate" && it == "HairColor") return null;
+        canvas.Scale(StationChrome.Density);
+        var name = prefab.Control.Name;
+        if (set == "_ncreate" && name == "HairColor") return null;
         using var fill = new SKPaint { IsAntialias = true, Color = QuaviVexSkin.Panel };
         using var stroke = new SKPaint { IsAntialias = true, Color = Edge, Style = SKPaintStyle.Stroke, StrokeWidth = 1 };
-        var typeface = StationFonts.Display;
         // The Text helper reuses this font and the fill paint and changes them on every call. Any
         // later DrawRect must therefore set fill.Color again first.
-        using var font = new SKFont(typeface, 9, 1, 0) { Edging = SKFontEdging.SubpixelAntialias, Subpixel = true, Embolden = true };
+        using var font = new SKFont(StationFonts.Display, 9, 1, 0) { Edging = SKFontEdging.SubpixelAntialias, Subpixel = true, Embolden = true };
 
         if (set == "_nstart")
         {
-            if (it == "Noname")
+            if (name == "Noname")
             {
                 OrbitalBackdrop.Draw(canvas, new(0, 0, width, height));
                 // The clip keeps the chrome 7 units inside the edge. Restore lifts the clip so the
@@ -77,7 +75,7 @@ internal static class QuaviVexSkin
                 Text("RECOVER THE SIGNAL. BRING YOUR CREW HOME.", 320, 421, 11, SKTextAlign.Center, Cyan);
                 Text("SECTOR 09     /     CREW ACCESS TERMINAL", 18, height - 15);
             }
-            else if (it == "LOGO")
+            else if (name == "LOGO")
             {
                 stroke.Color = Cyan;
                 // The dark copies are drawn first, 1 right and 2 down, so the cyan text on top
@@ -97,13 +95,13 @@ internal static class QuaviVexSkin
             {
                 Fill(0, 0, width, height, state == 0 ? QuaviVexSkin.Panel : new SKColor(36, 71, 82));
                 // Names not listed here show as their upper-cased name.
-                var label2 = it switch { "Create" => "NEW CREW", "Continue" => "CONNECT", "Password" => "ACCESS KEY", "Credit" => "CREDITS", "Homepage" => "FIELD GUIDE", "Exit" => "EXIT", _ => it.ToUpperInvariant() };
-                Text(label2, width / 2f, height / 2f + 4, 12, SKTextAlign.Center, state == 0 ? Cyan : QuaviVexSkin.Text);
+                var label = name switch { "Create" => "NEW CREW", "Continue" => "CONNECT", "Password" => "ACCESS KEY", "Credit" => "CREDITS", "Homepage" => "FIELD GUIDE", "Exit" => "EXIT", _ => name.ToUpperInvariant() };
+                Text(label, width / 2f, height / 2f + 4, 12, SKTextAlign.Center, state == 0 ? Cyan : QuaviVexSkin.Text);
             }
         }
         else if (set == "_ncreate")
         {
-            if (it == "Noname")
+            if (name == "Noname")
             {
                 OrbitalBackdrop.Draw(canvas, new(0, 0, width, height));
                 Panel(14, 94, 145, 289); Panel(458, 94, 169, 289); Panel(0, 0, width, 58);
@@ -125,16 +123,16 @@ internal static class QuaviVexSkin
             {
                 Fill(0, 0, width, height, state == 0 ? QuaviVexSkin.Panel : new SKColor(36, 71, 82));
                 // Names not listed here get no label.
-                var label2 = it switch { "OK" => "ENLIST", "Cancel" => "CANCEL", "Male" => "M", "Female" => "F", "AngleLeft" or "HairLeft" => "<", "AngleRight" or "HairRight" => ">", _ => "" };
-                Text(label2, width / 2f, height / 2f + 4, 11, SKTextAlign.Center, state == 0 ? QuaviVexSkin.Text : Cyan);
+                var label = name switch { "OK" => "ENLIST", "Cancel" => "CANCEL", "Male" => "M", "Female" => "F", "AngleLeft" or "HairLeft" => "<", "AngleRight" or "HairRight" => ">", _ => "" };
+                Text(label, width / 2f, height / 2f + 4, 11, SKTextAlign.Center, state == 0 ? QuaviVexSkin.Text : Cyan);
             }
         }
         else if (set == "_nagree")
         {
             Fill(0, 0, width, height, Deck);
             // Any control other than the backdrop or OK is labeled CANCEL.
-            if (it == "Noname") { Fill(1, 1, width - 2, 28, QuaviVexSkin.Panel); Text("RELAY NINE / TRANSFER BULLETIN", 14, 19, 11, color: Cyan); Panel(12, 35, width - 24, 307); }
-            else Text(it == "OK" ? "CONTINUE" : "CANCEL", width / 2f, height / 2f + 3, 9, SKTextAlign.Center, state == 0 ? QuaviVexSkin.Text : Cyan);
+            if (name == "Noname") { Fill(1, 1, width - 2, 28, QuaviVexSkin.Panel); Text("RELAY NINE / TRANSFER BULLETIN", 14, 19, 11, color: Cyan); Panel(12, 35, width - 24, 307); }
+            else Text(name == "OK" ? "CONTINUE" : "CANCEL", width / 2f, height / 2f + 3, 9, SKTextAlign.Center, state == 0 ? QuaviVexSkin.Text : Cyan);
         }
         else if (set == "_npw")
         {
@@ -150,18 +148,18 @@ internal static class QuaviVexSkin
             Text("CREW ID", 65, 49); Panel(64, 56, 90, 18); Text("ACCESS KEY", 65, 91); Panel(64, 98, 90, 18);
             Panel(28, 130, 62, 20); Panel(116, 130, 62, 20); Text("CONNECT", 59, 144, 9, SKTextAlign.Center); Text("CANCEL", 147, 144, 9, SKTextAlign.Center);
         }
-        else if (it == "Noname")
+        else if (name == "Noname")
         {
             // This branch only sees _nbk_s and _nbk_l, because every other station set is handled
             // above. The large layout moves the divider from 311 down to 407.
-            var panel = set == "_nbk_l"; var split = panel ? 407 : 311;
+            var large = set == "_nbk_l"; var split = large ? 407 : 311;
             Fill(0, split, width, height - split, Deck); Fill(619, 0, 21, split, Deck);
             canvas.Save(); canvas.ClipRect(new(4, 4, width - 4, height - 4)); StationChrome.DrawPanel(canvas, new(0, 0, width, height), 0); canvas.Restore();
             // The half-unit inset keeps the 1-unit stroke, which is centered on the path, inside
             // the image.
             stroke.Color = Cyan; canvas.DrawRect(.5f, .5f, width - 1, height - 1, stroke);
             fill.Color = Cyan; canvas.DrawRect(2, split, 616, 1, fill);
-            if (!panel)
+            if (!large)
             {
                 Panel(3, 313, 73, 165); Fill(80, 313, 449, 18, Deck); Panel(561, 313, 77, 165);
                 Text("I", 20, 343, 8, SKTextAlign.Center); Text("C", 53, 343, 8, SKTextAlign.Center); Text("CREW", 563, 328, 8, color: Cyan); Text("LINK", 563, 451, 8, color: Cyan);
@@ -172,17 +170,17 @@ internal static class QuaviVexSkin
                 Text("INTEGRITY", 5, 440, 7, color: Cyan); Text("CHARGE", 5, 460, 7, color: Cyan); Text("SECTOR", 545, 436, 7, color: Cyan);
             }
         }
-        else if (it.StartsWith("ORB_", StringComparison.Ordinal))
+        else if (name.StartsWith("ORB_", StringComparison.Ordinal))
         {
             // Controls whose names end in HP are red. All other ORB_ controls are cyan.
-            var color = it.EndsWith("HP", StringComparison.Ordinal) ? new SKColor(226, 92, 89) : Cyan;
+            var color = name.EndsWith("HP", StringComparison.Ordinal) ? new SKColor(226, 92, 89) : Cyan;
             Fill(7, 2, width - 14, height - 4, color);
             fill.Color = QuaviVexSkin.Panel; for (var y = 8; y < height; y += 10) canvas.DrawRect(8, y, width - 16, 2, fill);
         }
-        else if (it.Contains("Background", StringComparison.Ordinal) || it == "SystemMessagePane")
+        else if (name.Contains("Background", StringComparison.Ordinal) || name == "SystemMessagePane")
         {
             Fill(0, 0, width, height, Deck);
-            if (it.Contains("Inventory", StringComparison.Ordinal) || it.Contains("SkillSpell", StringComparison.Ordinal))
+            if (name.Contains("Inventory", StringComparison.Ordinal) || name.Contains("SkillSpell", StringComparison.Ordinal))
                 for (var y = height < 60 ? 10 : 6; y + 32 <= height; y += 33) for (var x = 8; x + 32 <= width; x += 36) Panel(x, y, 32, 32);
         }
         else
@@ -190,7 +188,7 @@ internal static class QuaviVexSkin
             Fill(0, 0, width, height, state == 0 ? QuaviVexSkin.Panel : new SKColor(36, 71, 82));
             // The name is upper-cased before matching, so letter case does not matter. Unknown
             // names show "-".
-            var label = it.ToUpperInvariant() switch { "BTN_INV0" => "INV", "BTN_INV1" => "ACT", "BTN_INV2" => "TEC", "BTN_INV3" => "LOG", "BTN_INV4" => "BIO", "BTN_INV5" => "SYS", "BTN_GROUP" or "CGROUP" or "CGROUP0" => "GR", "BTN_HELP" => "?", "BTN_TOWNMAP" => "M", "BTN_OPTION" or "BTN_SETTING" => "=", "BTN_BULLETIN" => "B", "BTN_USERS" => "U", "BTN_EMOT" => ":)", "CMAIL" => "@", "CSHOT" or "BTN_SCREENSHOT" => "[]", "BTN_LEGEND" => "R", "BTN_EXPAND" => "+", "BTN_CHANGELAYOUT" => "L", "SHOPPINGBAG" => "$", "WEBSHOP" => "W", "PING" => ".", _ => "-" };
+            var label = name.ToUpperInvariant() switch { "BTN_INV0" => "INV", "BTN_INV1" => "ACT", "BTN_INV2" => "TEC", "BTN_INV3" => "LOG", "BTN_INV4" => "BIO", "BTN_INV5" => "SYS", "BTN_GROUP" or "CGROUP" or "CGROUP0" => "GR", "BTN_HELP" => "?", "BTN_TOWNMAP" => "M", "BTN_OPTION" or "BTN_SETTING" => "=", "BTN_BULLETIN" => "B", "BTN_USERS" => "U", "BTN_EMOT" => ":)", "CMAIL" => "@", "CSHOT" or "BTN_SCREENSHOT" => "[]", "BTN_LEGEND" => "R", "BTN_EXPAND" => "+", "BTN_CHANGELAYOUT" => "L", "SHOPPINGBAG" => "$", "WEBSHOP" => "W", "PING" => ".", _ => "-" };
             // Buttons narrower than 28 units drop the label to size 8.
             Text(label, width / 2f, height / 2f + 3, width < 28 ? 8 : 9, SKTextAlign.Center, state == 0 ? QuaviVexSkin.Text : Cyan);
         }

@@ -5,14 +5,14 @@ namespace Chaos.Client.Rendering;
 static class StationScrollSkin
 {
     /// <summary>
-    /// The scale of 3 matches StationChrome.Density. The background is opaque Deck with a centred
-    /// 6-wide groove, 0.6-wide edge lines and a translucent cyan centre line.
+    /// The background is opaque Deck with a centred 6-wide groove, 0.6-wide edge lines and a
+    /// translucent cyan centre line.
     /// </summary>
     public static SKImage RenderTrack(int width, int height)
     {
-        using var surface = SKSurface.Create(new SKImageInfo(width * 3, height * 3));
+        using var surface = SKSurface.Create(new SKImageInfo(width * StationChrome.Density, height * StationChrome.Density));
         var canvas = surface.Canvas;
-        canvas.Scale(3);
+        canvas.Scale(StationChrome.Density);
         canvas.Clear(StationChrome.Deck);
         using var paint = new SKPaint { IsAntialias = true, Color = new SKColor(2, 8, 15) };
         canvas.DrawRect(width / 2f - 3, 0, 6, height, paint);
