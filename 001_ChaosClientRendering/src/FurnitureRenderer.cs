@@ -102,9 +102,9 @@ public sealed class FurnitureRenderer : IDisposable
         // 55 and 70 are half the 110x140 actor frame, so this is the offset of the frame's
         // top-left inside the furniture image. With an actor centre of (200,300) and a furniture
         // top-left of (120,200), it is (25,30). Rounding keeps the cache key in whole pixels.
-        var furnitureOrigin = new Point((int)MathF.Round(actorCenter.X - 55f - furnitureTopLeft.X), (int)MathF.Round(actorCenter.Y - 70f - furnitureTopLeft.Y));
+        var frameOffset = new Point((int)MathF.Round(actorCenter.X - 55f - furnitureTopLeft.X), (int)MathF.Round(actorCenter.Y - 70f - furnitureTopLeft.Y));
 
-        (Texture2D, string, string, int, int) cacheKey = (source, definition.Profile, seat.SlotId, furnitureOrigin.X, furnitureOrigin.Y);
+        (Texture2D, string, string, int, int) cacheKey = (source, definition.Profile, seat.SlotId, frameOffset.X, frameOffset.Y);
 
         // A hit needs the same source texture, profile, slot and whole-pixel offset.
         if (clipped.TryGetValue(cacheKey, out Texture2D? clip))
@@ -128,7 +128,7 @@ public sealed class FurnitureRenderer : IDisposable
         for (var y = 0; y < source.Height; y++)
             for (var x = 0; x < source.Width; x++)
             {
-                int fx = x + furnitureOrigin.X, fy = y + furnitureOrigin.Y;
+                int fx = x + frameOffset.X, fy = y + frameOffset.Y;
                 // A pixel survives only inside the furniture mask's bounds, where that mask's red
                 // is above zero, and where this seat's occupant mask (if any) has no red.
                 var cut = fx < 0 || fy < 0 || fx >= profile.Mask.Width || fy >= profile.Mask.Height || profile.Mask.GetPixel(fx, fy).Red <= 0
